@@ -150,10 +150,9 @@ namespace UnityEngine {
 
 	public class Camera {
 		public static Camera main = new Camera ();
-		public float orthographicSize = 5;
-		// Orthographic, centred on (0, 0).
+		// Orthographic, centred on (0, 0), 5 units from the centre to the top.
 		public Vector3 ScreenToWorldPoint (Vector3 p) {
-			float unit = Screen.height / (2 * orthographicSize);
+			float unit = Screen.height / 10f;
 			return new Vector3 ((p.x - Screen.width / 2f) / unit, (p.y - Screen.height / 2f) / unit, 0);
 		}
 	}

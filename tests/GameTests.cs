@@ -120,6 +120,7 @@ public class GameTests {
 		var velocity = Velocity;
 		var sound = Ball.GetComponent<AudioSource> ();
 		sound.time = 1.5f;
+		sound.Play ();
 		Play ("Escape");
 		Assert.Equal (Vector2.zero, Velocity);
 		Assert.False (sound.isPlaying);
