@@ -46,6 +46,7 @@ namespace UnityEngine {
 		public Transform transform;
 		public GameObject (string name) { this.name = name; transform = AddComponent<Transform> (); all.Add (this); }
 		public static GameObject Find (string name) => all.Find (o => o.name == name);
+		internal static List<T> All<T> () => all.SelectMany (o => o.components.OfType<T> ()).ToList ();
 		public T AddComponent<T> () where T : Component, new () { var c = new T { gameObject = this }; components.Add (c); return c; }
 		public T GetComponent<T> () where T : Component => components.OfType<T> ().FirstOrDefault ();
 		public GUIText guiText => GetComponent<GUIText> ();
@@ -123,21 +124,19 @@ namespace UnityEngine {
 	}
 
 	public static class Physics2D {
-		static IEnumerable<BoxCollider2D> Boxes => GameObject.all.SelectMany (o => o.components.OfType<BoxCollider2D> ());
-
 		// Only a zero direction is used: the hit is the box under the point.
 		public static RaycastHit2D Raycast (Vector2 origin, Vector2 direction) {
-			return new RaycastHit2D { collider = Boxes.FirstOrDefault (b => b.Overlaps (origin, Vector2.zero)) };
+			return new RaycastHit2D { collider = GameObject.All<BoxCollider2D> ().Find (b => b.Overlaps (origin, Vector2.zero)) };
 		}
 
 		// Moves each body by its velocity; a body that comes to overlap a box goes back, is reflected on
 		// the axis that it came in on, and its scripts get OnCollisionEnter2D.
 		internal static void Step () {
-			foreach (var body in GameObject.all.Select (o => o.GetComponent<Rigidbody2D> ()).Where (b => b != null).ToList ()) {
+			foreach (var body in GameObject.All<Rigidbody2D> ()) {
 				var t = body.transform; var from = t.position; var v = body.velocity;
 				var box = body.GetComponent<BoxCollider2D> (); var e = box.extent;
 				t.position = new Vector3 (from.x + v.x * Application.step, from.y + v.y * Application.step, from.z);
-				var other = Boxes.FirstOrDefault (b => b != box && b.Overlaps (t.position, e) && !b.Overlaps (from, e));
+				var other = GameObject.All<BoxCollider2D> ().Find (b => b != box && b.Overlaps (t.position, e) && !b.Overlaps (from, e));
 				if (other == null) continue;
 				t.position = from;
 				bool onX = !other.Overlaps (new Vector3 (from.x, other.transform.position.y, 0), e);
@@ -207,8 +206,6 @@ namespace UnityEngine {
 		static bool quit;
 		public static void Quit () => quit = true;
 
-		static List<MonoBehaviour> Scripts () => GameObject.all.SelectMany (o => o.components.OfType<MonoBehaviour> ()).ToList ();
-
 		// The frame loop: one line of input for [N] frames, until the input ends or the game quits;
 		// then every script gets OnDestroy.
 		public static void Run (TextReader input) {
@@ -219,7 +216,7 @@ namespace UnityEngine {
 				int frames = 1;
 				if (tokens.Count > 0 && int.TryParse (tokens[0], out frames)) tokens.RemoveAt (0); else frames = 1;
 				Input.Set (tokens);
-				if (tokens.Contains ("pause")) foreach (var s in Scripts ()) s.Send ("OnApplicationPause", true);
+				if (tokens.Contains ("pause")) foreach (var s in GameObject.All<MonoBehaviour> ()) s.Send ("OnApplicationPause", true);
 				for (int i = 0; i < frames && !quit; i++) {
 					Frame ();
 					if (i > 0) continue;
@@ -228,11 +225,11 @@ namespace UnityEngine {
 					Input.click = false;
 				}
 			}
-			foreach (var s in Scripts ()) s.Send ("OnDestroy");
+			foreach (var s in GameObject.All<MonoBehaviour> ()) s.Send ("OnDestroy");
 		}
 
 		static void Frame () {
-			var scripts = Scripts ();
+			var scripts = GameObject.All<MonoBehaviour> ();
 			foreach (var s in scripts.Where (s => !s.started)) { s.started = true; s.Send ("Start"); }
 			foreach (var s in scripts) s.Send ("FixedUpdate");
 			Physics2D.Step ();
