@@ -213,7 +213,7 @@ namespace UnityEngine {
 			quit = false;
 			for (string line; !quit && (line = input.ReadLine ()) != null;) {
 				var tokens = line.Split (' ', StringSplitOptions.RemoveEmptyEntries).ToList ();
-				int frames = 1;
+				int frames;
 				if (tokens.Count > 0 && int.TryParse (tokens[0], out frames)) tokens.RemoveAt (0); else frames = 1;
 				Input.Set (tokens);
 				if (tokens.Contains ("pause")) foreach (var s in GameObject.All<MonoBehaviour> ()) s.Send ("OnApplicationPause", true);
