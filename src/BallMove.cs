@@ -27,7 +27,9 @@ public class BallMove : MonoBehaviour {
 		}
 		// The score is submitted only when the service is ready; otherwise it is not sent.
 		if (AGSClient.IsServiceReady ()) {
+			AGSLeaderboardsClient.SubmitScoreSucceededEvent -= submitScoreSucceeded;
 			AGSLeaderboardsClient.SubmitScoreSucceededEvent += submitScoreSucceeded;
+			AGSLeaderboardsClient.SubmitScoreFailedEvent -= submitScoreFailed;
 			AGSLeaderboardsClient.SubmitScoreFailedEvent += submitScoreFailed;
 			AGSLeaderboardsClient.SubmitScore ("YOUR_LEADERBOARD_ID", Score.score, 0);
 		}
@@ -41,7 +43,7 @@ public class BallMove : MonoBehaviour {
 	{
 	}
 	void OnApplicationPause(bool pauseStatus) {
-		if (pauseStatus) {
+		if (pauseStatus && !isPaused) {
 			PauseGame ();
 		}
 	}

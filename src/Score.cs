@@ -13,9 +13,10 @@ public class Score : MonoBehaviour {
 		if (score > highScore) {
 			highScore = score;
 			if (AGSClient.IsServiceReady ()) {
-				// These handlers are added again on every new best score, so each later update
-				// raises the events once per earlier subscription.
+				// Removed first, so that these handlers stand once however many best scores follow.
+				AGSAchievementsClient.UpdateAchievementSucceededEvent -= updateAchievementSucceeded;
 				AGSAchievementsClient.UpdateAchievementSucceededEvent += updateAchievementSucceeded;
+				AGSAchievementsClient.UpdateAchievementFailedEvent -= updateAchievementFailed;
 				AGSAchievementsClient.UpdateAchievementFailedEvent += updateAchievementFailed;
 				AGSAchievementsClient.UpdateAchievementProgress ("DEEP_PING_A_HS", 100f);
 			}

@@ -125,6 +125,7 @@ public class GameTests {
 		Assert.Equal (Vector2.zero, Velocity);
 		Assert.False (sound.isPlaying);
 		Assert.Equal (Continue, Text ("Ins").text);
+		Play ("pause");
 		sound.time = 0;
 		Play ("click:960,300");
 		Assert.Equal (velocity, Velocity);
