@@ -18,8 +18,8 @@ public class BallMove : MonoBehaviour {
 		AudioSource GameOver =
 			GameObject.Find("WallLeft").GetComponent<AudioSource>();
 		GameOver.Play ();
-		((Renderer) GameObject.Find ("GameOver").GetComponent<SpriteRenderer> ()).enabled = true;
-		((Behaviour) GameObject.Find ("TotalScore").guiText).enabled = true;
+		GameObject.Find ("GameOver").GetComponent<SpriteRenderer> ().enabled = true;
+		GameObject.Find ("TotalScore").guiText.enabled = true;
 		if (Score.score != Score.highScore) {
 			GameObject.Find ("TotalScore").guiText.text = "Score : "+Score.score.ToString();
 		}else{
@@ -33,7 +33,7 @@ public class BallMove : MonoBehaviour {
 			AGSLeaderboardsClient.SubmitScoreFailedEvent += submitScoreFailed;
 			AGSLeaderboardsClient.SubmitScore ("YOUR_LEADERBOARD_ID", Score.score, 0);
 		}
-		((Behaviour) GameObject.Find ("Ins").guiText).enabled = true;
+		GameObject.Find ("Ins").guiText.enabled = true;
 		GameObject.Find ("Ins").guiText.text = InsTxt;
 	}
 	void submitScoreSucceeded (string leaderboardId)
@@ -48,7 +48,7 @@ public class BallMove : MonoBehaviour {
 		}
 	}
 	void HideGameOver() {
-		((Renderer) GameObject.Find ("GameOver").GetComponent<SpriteRenderer> ()).enabled = false;
+		GameObject.Find ("GameOver").GetComponent<SpriteRenderer> ().enabled = false;
 		StartScreenScript.ShowStart ();
 
 	}
@@ -66,7 +66,7 @@ public class BallMove : MonoBehaviour {
 		// The velocity is kept so ResumeGame can restore the exact motion after zeroing it.
 		lastVel = rigidbody2D.velocity;
 		rigidbody2D.velocity = Vector2.zero;
-		((Behaviour) GameObject.Find ("Ins").guiText).enabled = true;
+		GameObject.Find ("Ins").guiText.enabled = true;
 		GameObject.Find ("Ins").guiText.text = InsTxt;
 	}
 	void ResumeGame() {
@@ -76,7 +76,7 @@ public class BallMove : MonoBehaviour {
 		Resume.time = audioStopTime;
 		Resume.Play ();
 		rigidbody2D.velocity = lastVel;
-		((Behaviour) GameObject.Find ("Ins").guiText).enabled = false;
+		GameObject.Find ("Ins").guiText.enabled = false;
 	}
 	// Update is called once per frame
 	void Update () {
