@@ -165,7 +165,7 @@ public class BallMove : MonoBehaviour {
 			rigidbody2D.velocity = Vector2.zero;
 			ShowGameOver();
 			GameObject ball = GameObject.Find ("Ball");
-			ball.transform.position = new Vector2 (0,0.0f);
+			ball.transform.position = Vector2.zero;
 			isGameOver = true;
 			// Speed goes back to 5 for the next round.
 			speed = 5f;
